@@ -9,8 +9,6 @@ using BepInEx;
 
 using Photon.Pun;
 
-using GorillaNetworking;
-
 using DevNameTag.Patches;
 using DevNameTag.Scripts;
 using DevNameTag.HarmonyPatches;

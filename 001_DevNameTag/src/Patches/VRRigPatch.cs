@@ -1,5 +1,4 @@
 using HarmonyLib;
-using GorillaLocomotion;
 
 using DevNameTag.Scripts;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GorillaLocomotion;
 using Photon.Pun;
 
 
