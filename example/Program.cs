@@ -70,7 +70,7 @@ public static class Host
 
         rig.playerText = new GameObject("Name").AddComponent<Text>();
         rig.playerText.text = name;
-        rig.headMesh = Host.Child("Head", rig.gameObject);
+        rig.headMesh = Child("Head", rig.gameObject);
         rig.headMesh.transform.position = head;
         return rig;
     }
