@@ -15,17 +15,17 @@ namespace NoLeaves
         /// </summary>
         private void Update()
         {
-            GameObject gameObject = GameObject.Find("Environment Objects/LocalObjects_Prefab/Forest");
-            if (gameObject == null)
+            GameObject forest = GameObject.Find("Environment Objects/LocalObjects_Prefab/Forest");
+            if (forest == null)
             {
                 return;
             }
             // Only direct children of Forest are checked.
-            foreach (Transform obj in gameObject.transform)
+            foreach (Transform child in forest.transform)
             {
-                if (((UnityEngine.Object)obj).name == "leaves_green (combined by EdMeshCombinerSceneProcessor)")
+                if (child.name == "leaves_green (combined by EdMeshCombinerSceneProcessor)")
                 {
-                    ((UnityEngine.Component)obj).gameObject.SetActive(false);
+                    child.gameObject.SetActive(false);
                 }
             }
         }
