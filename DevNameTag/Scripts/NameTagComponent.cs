@@ -67,10 +67,10 @@ namespace DevNameTag.Scripts
             {
                 // Indexes materialsToChangeTo by setMatIndex, so the index must stay within that
                 // array.
-                nametagImage.texture = vrrig.materialsToChangeTo[vrrig.setMatIndex].mainTexture ?? null;
+                nametagImage.texture = vrrig.materialsToChangeTo[vrrig.setMatIndex].mainTexture;
 
                 // Show "null" when the name is empty or only spaces
-                if (vrrig.playerText.text.Replace(" ", "").Replace("  ", "").IsNullOrEmpty())
+                if (vrrig.playerText.text.Replace(" ", "").IsNullOrEmpty())
                     nametagText.text = "null";
                 else
                     nametagText.text = vrrig.playerText.text;
