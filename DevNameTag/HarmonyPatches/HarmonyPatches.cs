@@ -7,7 +7,7 @@ namespace DevNameTag.HarmonyPatches
     {
         private static Harmony instance;
 
-        public const string InstanceId = "com.fentaren.gorillatag.devnametag";
+        public const string InstanceId = PluginInfo.GUID;
 
         public static bool IsPatched { get; private set; }
 
